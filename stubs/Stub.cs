@@ -53,7 +53,7 @@ public class Stub
                     "/lorvonex/setsign" => !String.IsNullOrEmpty(form["sign"]) && payments.Remove(id) ? "ok" : "nok",
                     _ => throw new FileNotFoundException(context.Request.Url.AbsolutePath)
                 };
-                context.Response.ContentType = (answer.StartsWith("<") ? "text/xml" : "text/plain") + "; charset=utf-8";
+                context.Response.ContentType = answer.StartsWith("<R") ? "application/xml" : (answer.StartsWith("<") ? "text/xml" : "text/plain") + "; charset=utf-8";
                 context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(answer));
             }
             catch (Exception e)
