@@ -58,7 +58,7 @@ namespace DalreRel.Desktop.api
             }
 
             HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-            Encoding encode = String.IsNullOrEmpty(response.CharacterSet) ? Encoding.UTF8 : System.Text.Encoding.GetEncoding(response.CharacterSet);
+            Encoding encode = String.IsNullOrEmpty(response.CharacterSet) ? Encoding.UTF8 : Encoding.GetEncoding(response.CharacterSet);
             using (StreamReader reader = new StreamReader(response.GetResponseStream(), encode))
             {
                 return reader.ReadToEnd();
