@@ -45,15 +45,16 @@ public class Stub
                 var body = new StreamReader(context.Request.InputStream).ReadToEnd();
                 var form = HttpUtility.ParseQueryString(body);
                 var id = form["paymentid"];
-                var answer = context.Request.Url.AbsolutePath switch
+                var path = context.Request.Url.AbsolutePath;
+                var answer = path switch
                 {
                     "/certification" => Certification(XElement.Parse(body).Element(SOAP + "Body").Elements().First()),
                     "/terminal" => new XElement("RegistrationStatusResponse", new XElement("Status", Status(XElement.Parse(body).Element("PosCode").Value))).ToString(),
                     "/lorvonex/getsigntext" => payments.Contains(id) ? "Sign payment " + id : "nok",
                     "/lorvonex/setsign" => !String.IsNullOrEmpty(form["sign"]) && payments.Remove(id) ? "ok" : "nok",
-                    _ => throw new FileNotFoundException(context.Request.Url.AbsolutePath)
+                    _ => throw new FileNotFoundException(path)
                 };
-                context.Response.ContentType = answer.StartsWith("<R") ? "application/xml" : (answer.StartsWith("<") ? "text/xml" : "text/plain") + "; charset=utf-8";
+                context.Response.ContentType = path == "/terminal" ? "application/xml" : (answer.StartsWith("<") ? "text/xml" : "text/plain") + "; charset=utf-8";
                 context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(answer));
             }
             catch (Exception e)
